@@ -703,6 +703,8 @@ public class Player : MonoBehaviour, ITargetable{
 		}
 		
 		GameUtils.CameraMScript.SetTarget (casco);
+		AdUtils.JUST_DIED = true;
+		AdUtils.showInterstitialStatic ();
 		// The camera is moved to the helmet before the hero is destroyed.
 		Destroy (gameObject);
 	}
