@@ -368,7 +368,7 @@ namespace UnityEngine
 
 	public class TrailRenderer : Component
 	{
-		public float time;
+		public float time = 5;
 	}
 
 	public class SpriteRenderer : Component

@@ -8,14 +8,14 @@ using Xunit;
 /// <summary>
 /// Runs the example's level in the engine stand-in's frame loop, the way the example does.
 /// </summary>
-public class PlayerTests {
+public abstract class LevelTest {
 
 	protected GameObject hero;
 	protected Player player;
 	protected Rigidbody body;
 	protected GameObject[] planets;
 
-	public PlayerTests(){
+	protected LevelTest(){
 		Engine.Clear ();
 		Config.LOG = false;
 		Config.AD_MOB = true;
@@ -45,7 +45,6 @@ public class PlayerTests {
 
 	// Teleported over the massive planet, the hero falls into its atmosphere and lands there.
 	protected void OnMassive(){
-		Engine.Run (5.6f);
 		player.Teleport ();
 		hero.transform.position = new Vector3 (0, 44, 0);
 		RunUntil (PStatus.PLANET);
@@ -61,6 +60,10 @@ public class PlayerTests {
 	protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f){
 		Assert.True ((expected - actual).magnitude < tolerance, "expected " + expected + ", got " + actual);
 	}
+
+}
+
+public class PlayerTests : LevelTest {
 
 	[Fact]
 	public void StartPutsTheHeroOnTheClosestPlanet(){
@@ -161,6 +164,7 @@ public class PlayerTests {
 
 	[Fact]
 	public void OnAMassivePlanetTheHoldStopsAfterFourBoostsAndTheSecondTapIsAFixedJump(){
+		Engine.Run (5.6f);
 		OnMassive ();
 		Input.touchCount = 1;
 		Engine.Run (0.02f);
@@ -179,5 +183,133 @@ public class PlayerTests {
 		Engine.Run (0.02f);
 		Assert.Equal (PStatus.DOUBLE_JUMP, Status);
 		Assert.Equal (Constants.DOUBLE_JUMP_FIX_VELOCITY, body.velocity.magnitude, 3);
+	}
+}
+
+public class SurfaceTests : LevelTest {
+
+	[Fact]
+	public void LosingTheGroundFallsAndLandingsRollThenStand(){
+		Engine.Run (5.6f);
+		hero.transform.position = new Vector3 (0, 5, 0);
+		Engine.Run (0.02f);
+		Assert.Equal (PStatus.DOUBLE_JUMP, Status);
+		// Falling from space: a roll of 0.3 s.
+		player.Teleport ();
+		RunUntil (PStatus.ROLL);
+		Engine.Run (0.28f);
+		Assert.Equal (PStatus.ROLL, Status);
+		Engine.Run (0.04f);
+		Assert.Equal (PStatus.PLANET, Status);
+		// After a jump: 0.05 s.
+		Tap ();
+		RunUntil (PStatus.ROLL);
+		Engine.Run (0.06f);
+		Assert.Equal (PStatus.PLANET, Status);
+	}
+
+	[Fact]
+	public void APlatformUnderTheHeroTurnsSolidLandsItAndDroppingOffIsAJump(){
+		Engine.Run (5.6f);
+		OnMassive ();
+		Platform platform = GameObject.FindGameObjectWithTag (Tag.PLATFORM).GetComponent<Platform> ();
+		Assert.False (platform.IsColliderActive ());
+		hero.transform.position = new Vector3 (0, 17.8f, 0);
+		Engine.Run (0.02f);
+		RunUntil (PStatus.PLANET, 1);
+		Assert.True (platform.IsColliderActive ());
+		RunUntil (PStatus.JUMP, 2);
+	}
+
+	[Fact]
+	public void AtmospheresAreEnteredFromTheAirAndLeftIntoSpace(){
+		Engine.Run (5.6f);
+		CameraMovement cam = GameUtils.CameraMScript;
+		hero.transform.position = new Vector3 (0, 10, 0);
+		Engine.Run (0.02f);
+		Assert.Equal (PStatus.SPACE, Status);
+		Assert.Null (hero.transform.parent);
+		hero.transform.position = new Vector3 (0, 13.6f, 0);
+		Engine.Run (0.02f);
+		Assert.Equal (PStatus.ATMOSPHERE, Status);
+		Assert.Same (planets [2].transform, hero.transform.parent);
+		Assert.True (player.IsInMassive ());
+		Assert.Equal (CameraMovement.Mode.ROTATE, cam.mode);
+		hero.transform.position = new Vector3 (0, 10, 0);
+		Engine.Run (0.02f);
+		Assert.Equal (PStatus.SPACE, Status);
+		Assert.Null (hero.transform.parent);
+		Assert.False (player.IsInMassive ());
+		Assert.Equal (CameraMovement.Mode.FOLLOW, cam.mode);
+	}
+
+	[Fact]
+	public void AnAtmosphereExitIsIgnoredWhileWalkingAMassivePlanetOrInATransfer(){
+		Engine.Run (5.6f);
+		OnMassive ();
+		SphereCollider atmosphere = planets [2].transform.Find ("Atmosphere").GetComponent<SphereCollider> ();
+		atmosphere.enabled = false;
+		Engine.Run (0.02f);
+		Assert.Equal (PStatus.PLANET, Status);
+		atmosphere.enabled = true;
+		Engine.Run (0.02f);
+		player.Transfer ();
+		atmosphere.enabled = false;
+		Engine.Run (0.02f);
+		Assert.Equal (PStatus.SPACE, Status);
+		Assert.Same (planets [2].transform, hero.transform.parent);
+	}
+
+	[Fact]
+	public void TheMineHitsOnTheMassivePlanetAndTheHeroRecovers(){
+		Engine.Run (5.6f);
+		OnMassive ();
+		int hits = 0;
+		Player.OnHitted += () => hits++;
+		RunUntil (PStatus.HIT, 8);
+		Assert.Equal (1, hits);
+		Engine.Run (0.5f);
+		Assert.Equal (PStatus.ROLL, Status);
+		Engine.Run (0.16f);
+		Assert.Equal (PStatus.PLANET, Status);
+	}
+
+	[Fact]
+	public void HitsGoThroughKillPWithABlinkAndImmunity(){
+		Engine.Run (5.6f);
+		int hits = 0;
+		Player.OnHitted += () => hits++;
+		SpriteRenderer sprite = hero.transform.Find ("PlayerAnimation").GetComponent<SpriteRenderer> ();
+		// An asteroid inside the atmosphere is destroyed by the hero, and hits it.
+		GameObject asteroid = new GameObject ("Asteroid") { tag = Tag.ASTEROID };
+		asteroid.AddComponent<SphereCollider> ();
+		asteroid.AddComponent<Rigidbody> ().isKinematic = true;
+		asteroid.AddComponent<Asteroid> ();
+		asteroid.transform.position = new Vector3 (3, 3, 0);
+		Engine.Run (0.02f);
+		asteroid.transform.position = new Vector3 (0.9f, 3.5f, 0);
+		Engine.Run (0.02f);
+		Assert.True (asteroid == null);
+		Assert.Equal (1, hits);
+		Assert.NotEqual (Color.white, sprite.color);
+		Assert.Equal (PStatus.PLANET, Status);
+		// Immune: a ray holds the hero 1 s and rolls it, with no hit.
+		player.HittedByARay ();
+		Assert.Equal (1, hits);
+		Assert.True (body.isKinematic);
+		Engine.Run (1.02f);
+		Assert.False (body.isKinematic);
+		Assert.Equal (PStatus.ROLL, Status);
+		Engine.Run (1.7f);
+		Assert.False (player.IsInmune ());
+		player.Catacroquer ();
+		Assert.Equal (2, hits);
+		Assert.Equal (PStatus.SPACE, Status);
+		Engine.Run (2.8f);
+		player.InmuneInExtraLife ();
+		Engine.Run (6.9f);
+		Assert.True (player.IsInmune ());
+		Engine.Run (0.2f);
+		Assert.False (player.IsInmune ());
 	}
 }
