@@ -10,9 +10,9 @@ public static class Level {
 
 	// Two small planets and a massive one on one line, the hero on top of the first.
 	public static GameObject Build(){
-		Planet(new Vector3 (0, 0, 0), 6, false);
-		Planet(new Vector3 (0, -25, 0), 6, false);
-		GameObject massive = Planet(new Vector3 (0, 32, 0), 18, true);
+		NewPlanet(new Vector3 (0, 0, 0), 6, false);
+		NewPlanet(new Vector3 (0, -25, 0), 6, false);
+		GameObject massive = NewPlanet(new Vector3 (0, 32, 0), 18, true);
 
 		GameObject platform = Sphere ("Platform", Tag.PLATFORM, new Vector3 (0, 20, 0), 2, true);
 		platform.layer = 11;
@@ -40,12 +40,12 @@ public static class Level {
 	}
 
 	// A planet of that size in world units, with its atmosphere.
-	static GameObject Planet(Vector3 position, float size, bool massive){
+	static GameObject NewPlanet(Vector3 position, float size, bool massive){
 		GameObject planet = Sphere ("Planet", Tag.PLANET, position, size, false);
 		Planet settings = planet.AddComponent<Planet> ();
 		settings.isMasive = massive;
 		if (massive) {
-			settings.direction = global::Planet.Direction.RIGHT;
+			settings.direction = Planet.Direction.RIGHT;
 			settings.cameraMode = CameraMovement.Mode.ROTATE;
 		}
 		Sphere ("Atmosphere", Tag.ATMOS, position, size * 2, true).transform.parent = planet.transform;
