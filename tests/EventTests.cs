@@ -96,6 +96,20 @@ public class EventTests : LevelTest {
 	}
 
 	[Fact]
+	public void EachStatusHasItsAnimationAndTheSpriteColliderIsOffWhenStaticInSpaceOrRolling(){
+		Transform sprite = hero.transform.Find ("PlayerAnimation");
+		Engine.Run (5.6f);
+		System.Action[] events = {player.BounceInEnemy, player.HittedByARay, player.HitRecoverProcess, player.Teleport, player.ExitLevel, player.Muerte};
+		int[] animations = {3, 2, 4, 1, 5, 6};
+		for (int i = 0; i < events.Length; i++) {
+			events [i] ();
+			Engine.Run (0.02f);
+			Assert.Equal (animations [i], sprite.GetComponent<Animator> ().GetInteger ("animation"));
+			Assert.Equal (animations [i] == 3 || animations [i] == 4, sprite.GetComponent<SphereCollider> ().enabled);
+		}
+	}
+
+	[Fact]
 	public void TheCameraFollowsTheHerosTarget(){
 		Engine.Run (5.6f);
 		Transform cam = GameUtils.CameraMScript.transform;

@@ -140,6 +140,11 @@ public class PlayerTests : LevelTest {
 		body.velocity = new Vector3 (5, 0, 0);
 		Engine.Run (0.02f);
 		Assert.Equal (5 - 5 * Constants.ATM_FRICTION_COEF * Engine.FRAME * Engine.FRAME, body.velocity.x, 2);
+		// Faster in space.
+		player.Teleport ();
+		body.velocity = new Vector3 (30, 0, 0);
+		Engine.Run (0.02f);
+		Assert.Equal (Constants.GetMaxVelocity (PStatus.SPACE, false), body.velocity.magnitude, 0);
 	}
 
 	[Fact]
