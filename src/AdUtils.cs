@@ -70,6 +70,9 @@ public class AdUtils : MonoBehaviour
         string adUnitId = "ca-app-pub-0000000000000000/0000000000";
 
 
+        if (interstitial != null)
+            interstitial.Destroy();
+
         interstitial = new InterstitialAd(adUnitId);
 
         AdRequest request = new AdRequest.Builder().Build();

@@ -1,5 +1,5 @@
 // Plain stand-in for the ad service: nothing is fetched. A loaded ad can be shown once, and
-// showing it prints that it was shown.
+// showing it prints that it was shown. A destroyed ad is no longer loaded.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -30,5 +30,7 @@ namespace GoogleMobileAds.Api
 			loaded = false;
 			Console.WriteLine ("Interstitial shown: " + adUnitId);
 		}
+
+		public void Destroy () { loaded = false; }
 	}
 }
