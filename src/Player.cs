@@ -50,7 +50,7 @@ public class Player : MonoBehaviour, ITargetable{
 		TouchEventManager.OnClick += PlayerOnClick;
 
 		//Find all Planets on game
-		planets = GameObject.FindGameObjectsWithTag("Planet");
+		planets = GameObject.FindGameObjectsWithTag(Tag.PLANET);
 		//find component that controls gravity force
 		gravityForceComponent = GetComponent<ConstantForce>();
 
