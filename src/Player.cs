@@ -322,8 +322,7 @@ public class Player : MonoBehaviour, ITargetable{
 				(inPlanetScript != null && inPlanetScript.isMasive)) {
 				spriteAnimationTrans.GetComponent <SphereCollider> ().enabled = false;
 			} else {
-				SphereCollider coll = spriteAnimationTrans.GetComponent <SphereCollider> ();
-				coll.enabled = true;
+				spriteAnimationTrans.GetComponent <SphereCollider> ().enabled = true;
 			}
 		}
 
@@ -717,7 +716,7 @@ public class Player : MonoBehaviour, ITargetable{
 
 		SpriteRenderer renderer = spriteAnimationTrans.GetComponent<SpriteRenderer>();
 		inmune 					= true;
-		Color hitColor 			= new Color (1, 0.5f, 0.5f, 0.1f);;
+		Color hitColor 			= new Color (1, 0.5f, 0.5f, 0.1f);
 		renderer.color 			= hitColor;
 		yield return new WaitForSeconds (.3f);
 		renderer.color 			= Color.white;
@@ -884,8 +883,7 @@ public class Player : MonoBehaviour, ITargetable{
 	public Vector3 MovementVector(){
 		switch (direction){  //dependiendo de la dirección del player
 			case Planet.Direction.FREE:
-				Vector3 vel = GetComponent<Rigidbody>().velocity;
-				return vel.normalized;
+				return GetComponent<Rigidbody>().velocity.normalized;
 			case Planet.Direction.RIGHT:
 				return Right();
 			case Planet.Direction.LEFT:
