@@ -307,9 +307,9 @@ public class Player : MonoBehaviour, ITargetable{
 
 
 	void Shoot(){
-		GameObject pray = (GameObject)Instantiate (Resources.Load ("PlasmaRay"), transform.position + GetComponent<Rigidbody> ().velocity.normalized * 2, Quaternion.identity);
-		pray.GetComponent<Rigidbody> ().velocity = GetComponent<Rigidbody> ().velocity;
-		pray.GetComponent<Rigidbody> ().AddForce (GetComponent<Rigidbody> ().velocity.normalized * 18, ForceMode.Impulse);
+		GameObject plasmaRay = (GameObject)Instantiate (Resources.Load ("PlasmaRay"), transform.position + GetComponent<Rigidbody> ().velocity.normalized * 2, Quaternion.identity);
+		plasmaRay.GetComponent<Rigidbody> ().velocity = GetComponent<Rigidbody> ().velocity;
+		plasmaRay.GetComponent<Rigidbody> ().AddForce (GetComponent<Rigidbody> ().velocity.normalized * 18, ForceMode.Impulse);
 	}
 
 	private void UpdatePlayerSprite()
